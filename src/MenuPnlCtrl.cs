@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Menu panel with no behavior beyond PnlBase's show and hide.
+/// </summary>
+public class MenuPnlCtrl : PnlBase
+{
+}
