@@ -85,7 +85,7 @@ public class BoxBtnCtrl : BtnBase
 		switch (type)
 		{
 			case AnimType.SHAKE:
-				boxImg.transform.DOShakePosition(0.2f, 1, 10);
+				animTwn = boxImg.transform.DOShakePosition(0.2f, 1, 10);
 				break;
 		}
 	}

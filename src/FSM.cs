@@ -11,10 +11,6 @@ public class FSMforSomething : StateMachine<SomethingState>
 }
 
 
-/// <summary>
-/// T is a struct, so before any SetState crntState is default(T), and SetState to that value is
-/// ignored as the same state.
-/// </summary>
 public class StateMachine<T> where T : struct
 {
     /*
@@ -39,7 +35,8 @@ public class StateMachine<T> where T : struct
 
     public void SetState(T key)
     {
-        if (crntState.Equals(key))
+        // Only a running state can be the same state.
+        if (crntSB != null && crntState.Equals(key))
         {
             Debug.Log("Same state:" + key);
             return;
@@ -75,7 +72,6 @@ public class StateMachine<T> where T : struct
     public void Clear()
     {
         stateTable.Clear();
-        // crntState keeps its last value, so setting that same state again after Clear is ignored.
         crntSB = null;
     }
 

@@ -102,8 +102,8 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
             return;
         }
 
-        langTgls[(int)LangType.JA].isOn = ja;
-        langTgls[(int)LangType.EN].isOn = en;
+        langTgls[(int)LangType.ja].isOn = ja;
+        langTgls[(int)LangType.en].isOn = en;
     }
 
     public void quitApp()

@@ -24,7 +24,7 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
 
     public void startAutoSave() {
         Observable.Interval(TimeSpan.FromSeconds(10)).Subscribe(_ => {
-
+            safeSave();
         });
     }
 

@@ -32,7 +32,7 @@ public class StageSelBtnCtrl : BtnBase
         {
             starTwn.Complete();
         }
-        starImg.transform.DOPunchScale(Vector3.one, 1, 1, 1).OnComplete(() => { starImg.transform.localScale = Vector3.one;  });
+        starTwn = starImg.transform.DOPunchScale(Vector3.one, 1, 1, 1).OnComplete(() => { starImg.transform.localScale = Vector3.one;  });
     }
 
 

@@ -23,16 +23,15 @@ public class StatsBarCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Values are set before the max, so a crnt above the old max is clamped by the Slider and
-    /// stays clamped after the max grows.
+    /// The max is set first, so a crnt above the old max is not clamped by it.
     /// </summary>
     public void setVal(float crnt, float max)
     {
-        frontBar.value = crnt;
-        rearBar.value = crnt;
-
         frontBar.maxValue = max;
         rearBar.maxValue = max;
+
+        frontBar.value = crnt;
+        rearBar.value = crnt;
     }
 
     public void setCrntVal(float crnt, bool withTween = false)

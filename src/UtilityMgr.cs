@@ -32,14 +32,14 @@ public class UtilityMgr : SingletonMonoBehaviour<UtilityMgr>
 
     public static int SumInt(int val1, int val2)
     {
-        // Saturates at MaxValue on overflow; negative overflow also returns int.MaxValue.
+        // Saturates at MaxValue on overflow, and at MinValue below it.
         try
         {
             return checked(val1 + val2);
         }
         catch
         {
-            return int.MaxValue;
+            return val2 < 0 ? int.MinValue : int.MaxValue;
         }
     }
 
@@ -51,7 +51,7 @@ public class UtilityMgr : SingletonMonoBehaviour<UtilityMgr>
         }
         catch
         {
-            return long.MaxValue;
+            return val2 < 0 ? long.MinValue : long.MaxValue;
         }
     }
 
