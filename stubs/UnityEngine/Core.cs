@@ -413,9 +413,10 @@ namespace UnityEngine
             do frame(); while (Time.time < end && !quitRequested);
         }
 
-        public static IEnumerable<GameObject> allObjects(bool includeInactive = false)
+        /// <summary> Every active object, in hierarchy order. </summary>
+        public static IEnumerable<GameObject> allObjects()
         {
-            return roots.ToList().SelectMany(r => r.GetComponentsInChildren<Transform>(includeInactive)).Select(t => t.gameObject);
+            return roots.ToList().SelectMany(r => r.GetComponentsInChildren<Transform>(false)).Select(t => t.gameObject);
         }
 
         /// <summary>
