@@ -5,7 +5,7 @@ using UniRx.Triggers;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class InventoryImpl
+public class InventoryImpl : MonoBehaviour
 {
     public List<TestBtn> testBtns = new List<TestBtn>();
     public List<string> strList = new List<string>();

@@ -100,4 +100,13 @@ public class P02Ctrl : PzlBase
         return isSolved;
     }
 
+    public override void solveForDebug()
+    {
+        for (int i = 0; i < boxColor.Length; i++)
+        {
+            boxColor[i] = BtnColor.Blue;
+        }
+        updateBoxBtns();
+    }
+
 }

@@ -88,19 +88,24 @@ public class CallTests
     public void InventoryPagesWrapAndShowTheirLabel()
     {
         using var p = new Play(english: false);
-        var inv = new InventoryImpl { pageTMP = new GameObject("Page").AddComponent<TextMeshProUGUI>() };
+        var inv = new GameObject("Inventory").AddComponent<InventoryImpl>();
+        inv.pageTMP = new GameObject("Page").AddComponent<TextMeshProUGUI>();
+        inv.LBtn = new GameObject("LBtn").AddComponent<Button>();
+        inv.RBtn = new GameObject("RBtn").AddComponent<Button>();
         for (int i = 0; i < 4; i++) inv.testBtns.Add(new GameObject("Item" + i).AddComponent<TestBtn>());
         for (int i = 0; i < 10; i++) inv.strList.Add("item" + i);
         Assert.Equal(new[] { "item8", "item9" }, inv.referAttrList(2, 4));
         Assert.Empty(inv.referAttrList(3, 4));
         inv.updateMaxPage();
-        Assert.Equal(2, inv.maxPage);
-        inv.changeCrntPage(-1);
+        inv.updateTestBtns();
+        p.run("show");
+        Assert.Equal("1 / 3", inv.pageTMP.text);
+        p.tap("RBtn");
+        Assert.Equal("2 / 3", inv.pageTMP.text);
+        Assert.True(inv.testBtns[3].gameObject.activeSelf);
+        p.tap("LBtn", "LBtn");
         Assert.Equal("3 / 3", inv.pageTMP.text);
         Assert.False(inv.testBtns[2].gameObject.activeSelf);
-        inv.changeCrntPage(1);
-        Assert.Equal("1 / 3", inv.pageTMP.text);
-        Assert.True(inv.testBtns[3].gameObject.activeSelf);
     }
 
     [Fact]

@@ -401,6 +401,10 @@ public class PlayingTests
     public void DebugPanelSolvesOpensHintsAndTogglesTheBanner()
     {
         using var p = new Play();
+        p.open(16);
+        p.tap("TestBtn0", "CheckBtn");
+        Assert.Equal("Correct!\nPuzzle 17 solved.", p.text("DialogText"));
+        p.tap("DialogOkBtn", "GetRewardOkBtn");
         p.open(13);
         p.tap("TestBtn0", "CheckBtn");
         Assert.Equal("Correct!\nPuzzle 14 solved.", p.text("DialogText"));
