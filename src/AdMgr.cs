@@ -102,8 +102,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     }
 
     /// <summary>
-    /// Waits 30 seconds before retrying, and skips the retry if there is no network. No other retry
-    /// is scheduled after that.
+    /// Waits 30 seconds before retrying; with no network by then, it waits another 30 seconds.
     /// </summary>
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
@@ -112,6 +111,10 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
             if (tCheckInternet())
             {
                 AdmobRequestVideo();
+            }
+            else
+            {
+                HandleRewardBasedVideoFailedToLoad(sender, args);
             }
         });
     }
@@ -221,19 +224,19 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
             {
                 AdmobRequestInterstitial();
             }
+            else
+            {
+                HandleInterstitialFailedToLoad(sender, args);
+            }
         });
     }
 
     /// <summary>
-    /// The ad is destroyed here without requesting a new one; closing normally still triggers the
-    /// reload in HandleInterstitialClosed.
+    /// The ad is still showing here, so it is kept: HandleInterstitialClosed destroys it and
+    /// requests the next one when it closes.
     /// </summary>
     private void HandleInterstitialLeftApplication(object sender, System.EventArgs args)
     {
-        if (interstitialAd != null)
-        {
-            interstitialAd.Destroy();
-        }
     }
 
     private AdRequest tCreateAdmobAdRequest()

@@ -150,7 +150,8 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
         {
             if (!s.isPlaying)
             {
-                s.PlayOneShot(sounds[soundIndex], sfxVol);
+                s.volume = sfxVol;
+                s.PlayOneShot(sounds[soundIndex]);
                 return;
             }
         }
@@ -171,8 +172,8 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
         // 鳴ってるやつに適用
         foreach (AudioSource s in soundASs)
         {
-            // This also changes sources that are idle, so later PlayOneShot calls get sfxVol
-            // scaled by this source volume.
+            // This also changes sources that are idle; playSfx sets the volume again before each
+            // one-shot, which plays at the source volume alone.
             s.volume = sfxVol;
         }
     }

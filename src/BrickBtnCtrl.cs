@@ -39,7 +39,8 @@ public class BrickBtnCtrl : BtnBase
 			animTwn.Complete();
 		}
 		// Completing the previous shake first stops shakes from stacking their offsets.
+		Vector3 pos = brickImg.localPosition;
 		animTwn = brickImg.DOShakePosition(0.6f, 2, 10).SetEase(Ease.OutCubic)
-			.OnComplete(() => brickImg.localPosition = Vector3.one);
+			.OnComplete(() => brickImg.localPosition = pos);
 	}
 }

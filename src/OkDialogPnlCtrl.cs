@@ -35,10 +35,7 @@ public class OkDialogPnlCtrl : PnlBase
 	public void setPnl(string str, Action callback = null)
 	{
 		dialogTMP.SetText(str);
-		if (callback != null)
-		{
-			this.callback += callback;
-		}
+		this.callback = callback;
 
 		gameObject.SetActive(true);
 	}

@@ -35,7 +35,11 @@ public class SharePnlCtrl : PnlBase
 
     private void openReviewURL()
     {
+#if UNITY_IOS
+        Application.OpenURL(IOS_App_Url);
+#else
         Application.OpenURL(And_App_Url);
+#endif
     }
 
     private void openTwitter()

@@ -75,12 +75,17 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded && !destroyed; }
 
+        /// <summary> Set by a test's own call: the player taps the ad and leaves the app while it shows. </summary>
+        public static bool leaveOnShow;
+
         public void Show()
         {
             if (!IsLoaded()) return;
             loaded = false;
             Console.Out.WriteLine("[ad] interstitial watched");
-            if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+            if (leaveOnShow && OnAdLeavingApplication != null) OnAdLeavingApplication(this, EventArgs.Empty);
+            // A destroyed ad raises nothing more.
+            if (!destroyed && OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
 
         public void Destroy() { destroyed = true; loaded = false; }

@@ -37,7 +37,7 @@ namespace Google2u{
 		    switch(index) 
 		    { 
 				case 0: 
-				returnVal = _lang.ToString(); 
+				returnVal = string.Join("|", _lang); 
 				break; 
 			}
 			return returnVal;
@@ -49,7 +49,7 @@ namespace Google2u{
 		    switch(colID) 
 		    { 
 				case "lang": 
-				returnVal = _lang.ToString(); 
+				returnVal = string.Join("|", _lang); 
 				break; 
 			}
 		    return returnVal;
@@ -59,7 +59,7 @@ namespace Google2u{
 		{
 		    string returnString = string.Empty;
 
-				returnString = returnString + "{lang : "+ _lang.ToString() +"} ";
+				returnString = returnString + "{lang : "+ string.Join("|", _lang) +"} ";
 		    return returnString;
 		}
 	

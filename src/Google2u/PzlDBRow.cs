@@ -64,10 +64,10 @@ namespace Google2u{
 				returnVal = _index.ToString(); 
 				break; 
 				case 2: 
-				returnVal = _firstHint.ToString(); 
+				returnVal = string.Join("|", _firstHint); 
 				break; 
 				case 3: 
-				returnVal = _secondHint.ToString(); 
+				returnVal = string.Join("|", _secondHint); 
 				break; 
 			}
 			return returnVal;
@@ -87,10 +87,10 @@ namespace Google2u{
 				returnVal = _index.ToString(); 
 				break; 
 				case "firstHint": 
-				returnVal = _firstHint.ToString(); 
+				returnVal = string.Join("|", _firstHint); 
 				break; 
 				case "secondHint": 
-				returnVal = _secondHint.ToString(); 
+				returnVal = string.Join("|", _secondHint); 
 				break; 
 			}
 		    return returnVal;
@@ -102,8 +102,8 @@ namespace Google2u{
 
 				returnString = returnString + "{tag : "+ _tag.ToString() +"} ";
 				returnString = returnString + "{index : "+ _index.ToString() +"} ";
-				returnString = returnString + "{firstHint : "+ _firstHint.ToString() +"} ";
-				returnString = returnString + "{secondHint : "+ _secondHint.ToString() +"} ";
+				returnString = returnString + "{firstHint : "+ string.Join("|", _firstHint) +"} ";
+				returnString = returnString + "{secondHint : "+ string.Join("|", _secondHint) +"} ";
 		    return returnString;
 		}
 	

@@ -64,10 +64,10 @@ namespace Google2u{
 				returnVal = _index.ToString(); 
 				break; 
 				case 2: 
-				returnVal = _name.ToString(); 
+				returnVal = string.Join("|", _name); 
 				break; 
 				case 3: 
-				returnVal = _des.ToString(); 
+				returnVal = string.Join("|", _des); 
 				break; 
 			}
 			return returnVal;
@@ -85,10 +85,10 @@ namespace Google2u{
 				returnVal = _index.ToString(); 
 				break; 
 				case "name": 
-				returnVal = _name.ToString(); 
+				returnVal = string.Join("|", _name); 
 				break; 
 				case "des": 
-				returnVal = _des.ToString(); 
+				returnVal = string.Join("|", _des); 
 				break; 
 			}
 		    return returnVal;
@@ -100,8 +100,8 @@ namespace Google2u{
 
 				returnString = returnString + "{tag : "+ _tag.ToString() +"} ";
 				returnString = returnString + "{index : "+ _index.ToString() +"} ";
-				returnString = returnString + "{name : "+ _name.ToString() +"} ";
-				returnString = returnString + "{des : "+ _des.ToString() +"} ";
+				returnString = returnString + "{name : "+ string.Join("|", _name) +"} ";
+				returnString = returnString + "{des : "+ string.Join("|", _des) +"} ";
 		    return returnString;
 		}
 	

@@ -109,6 +109,18 @@ public class CallTests
     }
 
     [Fact]
+    public void DatabaseRowsGiveTheirListColumnsAsTheSheetHoldsThem()
+    {
+        var pzl = Google2u.PzlDB.Instance.GetRow(Google2u.PzlDB.rowIds.pzl11);
+        Assert.Equal("足してかける|Add and multiply.|加法，乘法|덧셈, 곱셈", pzl.GetStringData("firstHint"));
+        Assert.Equal("(1 + 9) x 7|(1 + 9) x 7|(1 + 9) x 7|(1 + 9) x 7", pzl[3]);
+        Assert.Contains("{secondHint : (1 + 9) x 7|", pzl.ToString());
+        var item = Google2u.itemDB.Instance.GetRow(Google2u.itemDB.rowIds.item2);
+        Assert.Equal("LED|LED|LED|LED", item.GetStringData("name"));
+        Assert.StartsWith("電源が入っていないようだ|It seems there is no power|", item[3]);
+    }
+
+    [Fact]
     public void SpritesByIndexOrTheEmptySprite()
     {
         using var p = new Play(english: false);

@@ -224,7 +224,10 @@ public class PlayingTests
         p.tap("HintBtn");
         var adBtn = p.game.find("AdBtn").GetComponent<Button>();
         adBtn.onClick.Invoke();
+        // The player taps the interstitial and leaves the app: it still closes and rewards.
+        GoogleMobileAds.Api.InterstitialAd.leaveOnShow = true;
         adBtn.onClick.Invoke();
+        GoogleMobileAds.Api.InterstitialAd.leaveOnShow = false;
         Assert.Contains("[ad] rewarded video watched", p.output);
         Assert.Contains("[ad] interstitial watched", p.output);
         Assert.Equal(2, DataMgr.Instance.getCrntHintFlg());
