@@ -131,7 +131,7 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
     // ボタンクリック
     public void requestBtnClick()
     {
-        requestSfx(0);
+        requestSfx(SfxType.BtnClick);
     }
 
 
@@ -187,7 +187,7 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
     {
         SingletonMonoBehaviour<SaveMgr>.Instance.saveVolumeSetting();
         // Plays a click on release so the player hears the new effect volume.
-        requestSfx(0);
+        requestSfx(SfxType.BtnClick);
     }
 
     public void setSliders()

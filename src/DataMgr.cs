@@ -58,7 +58,7 @@ public class DataMgr : SingletonMonoBehaviour<DataMgr>
         SingletonMonoBehaviour<SaveMgr>.Instance.safeSave();
 
         // 先にダイアログ表示
-        if (nextID == 21)
+        if (nextID == maxPzlNum)
         {
             SingletonMonoBehaviour<ViewMgr>.Instance.okDialogPnl.setPnl(SingletonMonoBehaviour<UtilityMgr>.Instance.getLang("MSG_Congrats"), null);
 

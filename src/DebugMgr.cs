@@ -102,7 +102,7 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
 
     public void fxTest()
     {
-        EntityMgr.Instance.createFx(0, Vector3.zero);
+        EntityMgr.Instance.createFx(FxType.ICE_CRASH, Vector3.zero);
     }
 
     public void msgTest()

@@ -43,7 +43,7 @@ public class LackNumCtrl : PzlBase
                     // Each tape is handled once per tap; checkTape then counts the tapes still
                     // active.
                     tapeBtns[j].initBtn();
-                    EntityMgr.Instance.createFxOnUGUI(0, tapeBtns[j].GetComponent<RectTransform>());
+                    EntityMgr.Instance.createFxOnUGUI(FxType.ICE_CRASH, tapeBtns[j].GetComponent<RectTransform>());
                     checkTape();
                 });
         }
