@@ -92,11 +92,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     {
         Debug.Log("AdmobRequestVideo");
 
-        string adUnitId;
-        adUnitId = Admob_AND_Video;
-
-
-        this.rewardBasedVideo.LoadAd(tCreateAdmobAdRequest(), adUnitId);
+        this.rewardBasedVideo.LoadAd(tCreateAdmobAdRequest(), Admob_AND_Video);
 
 
     }
@@ -156,12 +152,8 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     {
         Debug.Log("AdmobRequestBanner");
 
-        string adUnitId;
-        adUnitId = Admob_AND_Banner;
-
-
         // A smart banner shown at the bottom of the screen.
-        bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView = new BannerView(Admob_AND_Banner, AdSize.SmartBanner, AdPosition.Bottom);
 
         bannerView.LoadAd(tCreateAdmobAdRequest());
 
@@ -183,10 +175,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     {
         Debug.Log("AdmobRequestInterstitial");
 
-        string adUnitId;
-        adUnitId = Admob_AND_Interstitial;
-
-        interstitialAd = new InterstitialAd(adUnitId);
+        interstitialAd = new InterstitialAd(Admob_AND_Interstitial);
 
         interstitialAd.OnAdFailedToLoad += this.HandleInterstitialFailedToLoad;
         interstitialAd.OnAdClosed += this.HandleInterstitialClosed;

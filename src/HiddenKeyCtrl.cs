@@ -60,7 +60,7 @@ public class HiddenKeyCtrl : PzlBase
     {
         for (int i = 0; i < boxBtns.Count; i++)
         {
-            boxBtns[i].setTMP($"{Alphabet[word[i]]}");
+            boxBtns[i].setTMP(Alphabet[word[i]]);
         }
     }
 

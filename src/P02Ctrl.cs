@@ -32,7 +32,7 @@ public class P02Ctrl : PzlBase
                 {
                     // The button index is cast to BtnColor, so button 0 maps to None, 1 to Red, 2
                     // to Green and 3 to Blue; the list order must match the enum.
-                    crntColor = (BtnColor)Enum.ToObject(typeof(BtnColor), j);
+                    crntColor = (BtnColor)j;
                 });
         }
 

@@ -55,9 +55,9 @@ public class RuleIQCtrl : PzlBase
             switch (number[i])
             {
                 // State 0 shows empty text.
-                case 0: boxBtns[i].setTMP($"{string.Empty}"); break;
-                case 1: boxBtns[i].setTMP($"<sprite=112>"); break;
-                case 2: boxBtns[i].setTMP($"<#f80><sprite=39 tint>"); break;
+                case 0: boxBtns[i].setTMP(string.Empty); break;
+                case 1: boxBtns[i].setTMP("<sprite=112>"); break;
+                case 2: boxBtns[i].setTMP("<#f80><sprite=39 tint>"); break;
                 default: break;
             }
         }

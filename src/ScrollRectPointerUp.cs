@@ -3,10 +3,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UniRx;
 
-using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using UniRx;
 
 /// <summary>
 /// Sends a signal through OnStopScroll when a drag ends on this object, letting subscribers react

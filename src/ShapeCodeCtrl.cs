@@ -58,7 +58,7 @@ public class ShapeCodeCtrl : PzlBase
     {
         for (int i = 0; i < boxBtns.Count; i++)
         {
-            boxBtns[i].setTMP($"{Alphabet[word[i]]}");
+            boxBtns[i].setTMP(Alphabet[word[i]]);
         }
     }
 

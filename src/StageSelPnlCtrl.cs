@@ -73,22 +73,21 @@ public class StageSelPnlCtrl : PnlBase
 
         for (int i = 0; i < stageBtns.Count; i++)
         {
-            var j = i;
-            switch(SingletonMonoBehaviour<DataMgr>.Instance.getPzlFlg(j))
+            switch(SingletonMonoBehaviour<DataMgr>.Instance.getPzlFlg(i))
             {
                 case PzlFlgType.Locked:
-                    stageBtns[j].showLockImg(true);
-                    stageBtns[j].showStarImg(false);
+                    stageBtns[i].showLockImg(true);
+                    stageBtns[i].showStarImg(false);
                     break;
 
                 case PzlFlgType.Unlocked:
-                    stageBtns[j].showLockImg(false);
-                    stageBtns[j].showStarImg(false);
+                    stageBtns[i].showLockImg(false);
+                    stageBtns[i].showStarImg(false);
                     break;
 
                 case PzlFlgType.Solved:
-                    stageBtns[j].showLockImg(false);
-                    stageBtns[j].showStarImg(true);
+                    stageBtns[i].showLockImg(false);
+                    stageBtns[i].showStarImg(true);
                     break;
             }
         }
