@@ -126,12 +126,12 @@ public class DataMgr : SingletonMonoBehaviour<DataMgr>
     // EXパズル開放状況チェック
     public void checkExPzlFlg(int index)
     {
-        int currentStageNum = getStarNum();
+        int starNum = getStarNum();
         // For index 16 the threshold is 4 stars, for 17 it is 8, up to 20 stars for index 20.
         // There is no bounds check, so index must be a valid puzzle.
-        int unlockedPhrase = (index - 15) * 4;
+        int reqStarNum = (index - 15) * 4;
 
-        if (pzlFlg[index] == PzlFlgType.Locked && currentStageNum >= unlockedPhrase)
+        if (pzlFlg[index] == PzlFlgType.Locked && starNum >= reqStarNum)
         {
             pzlFlg[index] = PzlFlgType.Unlocked;
         }

@@ -51,29 +51,29 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
         // listに登録されてるやつだけアクション指定
         for (int i = 0; i < debugBtns.Count; i++)
         {
-            int temp = i;
-            if (temp < debugActions.Count)
+            int index = i;
+            if (index < debugActions.Count)
             {
-                debugBtns[temp].setBtn(debugActions[temp].Method.Name);  // メソッド名をボタン名にする
-                debugBtns[temp].OnClick.Subscribe(x => debugActions[temp]());
+                debugBtns[index].setBtn(debugActions[index].Method.Name);  // メソッド名をボタン名にする
+                debugBtns[index].OnClick.Subscribe(x => debugActions[index]());
             }
             else
             {
-                debugBtns[temp].setBtn(string.Empty);
+                debugBtns[index].setBtn(string.Empty);
             }
         }
 
         for (int i = 0; i < testBtns.Count; i++)
         {
-            int temp = i;
-            if (temp < testActions.Count)
+            int index = i;
+            if (index < testActions.Count)
             {
-                testBtns[temp].setBtn(testActions[temp].Method.Name);  // メソッド名をボタン名にする
-                testBtns[temp].OnClick.Subscribe(x => testActions[temp]());
+                testBtns[index].setBtn(testActions[index].Method.Name);  // メソッド名をボタン名にする
+                testBtns[index].OnClick.Subscribe(x => testActions[index]());
             }
             else
             {
-                testBtns[temp].setBtn(string.Empty);
+                testBtns[index].setBtn(string.Empty);
             }
         }
     }

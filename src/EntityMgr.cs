@@ -127,19 +127,19 @@ public class EntityMgr : SingletonMonoBehaviour<EntityMgr>
 
     public Vector3 getUguiPosOnTargetWhenCamera(Vector3 targetPos, Vector3 offset)
     {
-        Vector2 tmpVec;
+        Vector2 localPos;
         Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(mainCam, targetPos + offset);
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, screenPos, mainCam, out tmpVec);
-        return tmpVec;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, screenPos, mainCam, out localPos);
+        return localPos;
     }
 
     // ワールド座標をUGUIのワールド座標に変換
     private Vector3 UGUItoWorldPos(RectTransform rect)
     {
-        Vector2 pos = RectTransformUtility.WorldToScreenPoint(mainCam, rect.position);
-        Vector3 screenPos = Vector3.zero;
-        RectTransformUtility.ScreenPointToWorldPointInRectangle(rect, pos, mainCam, out screenPos);
-        return screenPos;
+        Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(mainCam, rect.position);
+        Vector3 worldPos = Vector3.zero;
+        RectTransformUtility.ScreenPointToWorldPointInRectangle(rect, screenPos, mainCam, out worldPos);
+        return worldPos;
     }
 
 

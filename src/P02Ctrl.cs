@@ -90,13 +90,13 @@ public class P02Ctrl : PzlBase
     /// </summary>
     public override bool checkAnswer()
     {
-        var temp = true;
+        var isAllBlue = true;
         for (int i = 0; i < boxColor.Length; i++)
         {
-            temp &= boxColor[i] == BtnColor.Blue;
+            isAllBlue &= boxColor[i] == BtnColor.Blue;
         }
 
-        isSolved = temp;
+        isSolved = isAllBlue;
         return isSolved;
     }
 

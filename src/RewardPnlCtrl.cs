@@ -135,16 +135,16 @@ public class RewardPnlCtrl : PnlBase
         LEDImg.sprite = offLEDSpr;
 
         // At most two overlapping colliders are read; any slot left null is skipped.
-        var isOverlapped = new Collider2D[2];
-        LEDPlug.OverlapCollider(default(ContactFilter2D), isOverlapped);
+        var overlaps = new Collider2D[2];
+        LEDPlug.OverlapCollider(default(ContactFilter2D), overlaps);
 
-        for (int i = 0; i < isOverlapped.Length; i++)
+        for (int i = 0; i < overlaps.Length; i++)
         {
-            if (isOverlapped[i] != null)
+            if (overlaps[i] != null)
             {
                 // The LED lights only when the plug touches the outlet while the light panel is
                 // active in the hierarchy.
-                if (isOverlapped[i] == outlet && lightPnl.activeInHierarchy)
+                if (overlaps[i] == outlet && lightPnl.activeInHierarchy)
                 {
                     LEDImg.sprite = onLEDSpr;
                 }

@@ -49,12 +49,12 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
     /// </summary>
     public void loadLatest() {
         int lastSlot = 0;
-        long lastTImeStamp = 0;
-        long crntTImeStamp = 0;
+        long lastTimeStamp = 0;
+        long crntTimeStamp = 0;
         for (int i = 0; i < saveTags.Length; i++) {
-            crntTImeStamp = tGetTimeStamp(i);
-            if (lastTImeStamp < crntTImeStamp) {
-                lastTImeStamp = crntTImeStamp;
+            crntTimeStamp = tGetTimeStamp(i);
+            if (lastTimeStamp < crntTimeStamp) {
+                lastTimeStamp = crntTimeStamp;
                 lastSlot = i;
             }
         }
@@ -435,8 +435,8 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr> {
         for (int i = 0; i < saveTags.Length; i++) {
             log += "slot" + i + " : ";
             if (ES2.Exists(saveTags[i] + "?tag=" + tag)) {
-                T valStr = ES2.Load<T>(saveTags[i] + "?tag=" + tag);
-                log += valStr;
+                T val = ES2.Load<T>(saveTags[i] + "?tag=" + tag);
+                log += val;
             } else {
                 log += "not exist.";
             }

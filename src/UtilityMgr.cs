@@ -19,10 +19,10 @@ public class UtilityMgr : SingletonMonoBehaviour<UtilityMgr>
     /// DEF 20 gives 90, so 80 to 100. atkerLv is not used.
     /// </summary>
     public static int CalcDmg(float ATK, float DEF, int atkerLv = 1) {
-        float temp = (ATK * 2) - (DEF * 0.5f);
+        float baseDmg = (ATK * 2) - (DEF * 0.5f);
         float minDmg = 1;
 
-        return Mathf.RoundToInt(Mathf.Clamp(temp * UnityEngine.Random.Range(0.89f, 1.11f), minDmg, maxDmgNum));
+        return Mathf.RoundToInt(Mathf.Clamp(baseDmg * UnityEngine.Random.Range(0.89f, 1.11f), minDmg, maxDmgNum));
     }
 
     public static int RollDice(int maxValue) {
@@ -138,11 +138,11 @@ public class UtilityMgr : SingletonMonoBehaviour<UtilityMgr>
         list.Clear();
 
         // Only direct children are checked, not deeper descendants.
-        foreach (Transform item1 in parent)
+        foreach (Transform child in parent)
         {
-            if (item1.GetComponent<T>() != null)
+            if (child.GetComponent<T>() != null)
             {
-                list.Add(item1.GetComponent<T>());
+                list.Add(child.GetComponent<T>());
             }
         }
 
@@ -151,11 +151,11 @@ public class UtilityMgr : SingletonMonoBehaviour<UtilityMgr>
 
     public static void AddAllChildToList<T>(Transform parent, List<T> list)
     {
-        foreach (Transform item1 in parent)
+        foreach (Transform child in parent)
         {
-            if (item1.GetComponent<T>() != null)
+            if (child.GetComponent<T>() != null)
             {
-                list.Add(item1.GetComponent<T>());
+                list.Add(child.GetComponent<T>());
             }
         }
 
@@ -245,26 +245,26 @@ public class UtilityMgr : SingletonMonoBehaviour<UtilityMgr>
 
     public static bool CheckInternet()
     {
-        bool connet = false;
+        bool connect = false;
         switch (Application.internetReachability)
         {
             case NetworkReachability.NotReachable:
                 {
-                    connet = false;
+                    connect = false;
                     break;
                 }
             case NetworkReachability.ReachableViaCarrierDataNetwork:
                 {
-                    connet = true;
+                    connect = true;
                     break;
                 }
             case NetworkReachability.ReachableViaLocalAreaNetwork:
                 {
-                    connet = true;
+                    connect = true;
                     break;
                 }
         }
-        return connet;
+        return connect;
     }
 
     public string getLang(string id)

@@ -60,10 +60,10 @@ public class ViewMgr : SingletonMonoBehaviour<ViewMgr>
         for (int i = 0; i < menuBtns.Count; i++)
         {
             // Copies the loop variable so each subscription keeps its own index.
-            int a = i;
-            menuBtns[a].OnClick.Subscribe(x =>
+            int index = i;
+            menuBtns[index].OnClick.Subscribe(x =>
             {
-                showMenu(a);
+                showMenu(index);
             });
         }
 
